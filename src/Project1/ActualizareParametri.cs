@@ -109,8 +109,8 @@ namespace Project1
                 reader.Close();
                 
                 
-                // Close is skipped when an exception is caught, leaving the connection open so the
-                // next Open fails with InvalidOperationException.
+                // The finally below also closes the connection when an exception is caught, so the
+                // next Open does not fail.
                 conexiuneBazaDate.Close();
             }
             catch (MySqlException e)
@@ -121,6 +121,7 @@ namespace Project1
             {
                 return ("eroare: " + e.Message);
             }
+            finally { conexiuneBazaDate.Close(); }
             // Only reached after both tables loaded without a caught exception.
             actualizat = true;
                DateTime t = DateTime.Now;
@@ -149,6 +150,7 @@ namespace Project1
             {
                 return ("eroare: " + e.Message);
             }
+            finally { conexiuneBazaDate.Close(); }
             return  "Rezultatele au fost sterse din baza de date." ;
          }
 
@@ -206,6 +208,7 @@ namespace Project1
             {
                 return ("eroare: " + e.Message);
             }
+            finally { conexiuneBazaDate.Close(); }
              // An empty list still opens and closes the connection, and only then reports that
              // nothing was published.
              if (rezultate.Count == 0)
@@ -254,6 +257,7 @@ namespace Project1
             {
                 return ("eroare: " + e.Message);
             }
+            finally { conexiuneBazaDate.Close(); }
              if (rezultate.Count == 0)
                  return "Nu exista alerte de publicat in baza de date.";
              return "Alertele au fost publicate in baza de date.";

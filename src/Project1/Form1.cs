@@ -6,6 +6,7 @@ using System.Net.NetworkInformation;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Resources;
+using System.Configuration;
 
 namespace Project1 {
     public class Form1 : System.Windows.Forms.Form {
@@ -840,7 +841,7 @@ namespace Project1 {
             // WorkerFilter receives listBox_Filtrare, which only exists once the designer code has
             // run.
             workerCaptura = new WorkerCaptura(analizaDate);
-            actualizare = new ActualizareParametri(analizaParametri, analizaParametriAtacuri);
+            actualizare = new ActualizareParametri(analizaParametri, analizaParametriAtacuri, ConfigurationManager.AppSettings["host"], ConfigurationManager.AppSettings["user"], ConfigurationManager.AppSettings["parola"], ConfigurationManager.AppSettings["bd"]);
             workerFilter = new WorkerFilter(analizaDate, analizaParametri, analizaParametriAtacuri, listBox_Filtrare);
         }
 

@@ -319,7 +319,7 @@ namespace Project1
                                                 worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd hh:mm") + ") Depasire ICMP: " + con.sursa + " catre " + con.destinatie + ",rez " + rez);
                                                 lock (reguli.SyncRoot)
                                                 {
-                                                    reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 1, 0, data, timp, ((InformatiiConexiune)date[con]).nr_pachete_perioada));
+                                                    reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 1, 2, data, timp, ((InformatiiConexiune)date[con]).nr_pachete_perioada));
                                                 }   
                                             }
                                     }
@@ -375,7 +375,7 @@ namespace Project1
                                                 worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd hh:mm") + ") Depasire: " + con.sursa + " catre " + con.destinatie + ":" + con.port + ",rez " + rez);
                                                 lock (reguli.SyncRoot)
                                                 {
-                                                    reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 0, 1, data, timp, ((InformatiiConexiune)date[con]).date_perioada));
+                                                    reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 0, 2, data, timp, ((InformatiiConexiune)date[con]).date_perioada));
                                                 }   
                                             }
                                     }
@@ -489,9 +489,8 @@ namespace Project1
                                 // This reports through the main worker, so the message is only
                                 // shown while that worker is running.
                                 worker.ReportProgress(0, "Regula! (scoasa) (" + r.data.ToString("MM-dd hh:mm") + ") Depasire: " + r.sursa_ip + " catre " + r.destinatie_ip + " ,rez " + rez);
-                                // Removing inside the indexed loop shifts the next rule into slot
-                                // i, and that rule is skipped until the next pass.
                                 reguli.Remove(r);
+                                i--;
                             }
                         }
                     }
@@ -554,15 +553,15 @@ namespace Project1
             }
 
             // If the TCP or UDP key itself is absent, the recursive call still ends, because
-            // neither name's prefix leads to another fallback beyond a single step, and it returns
-            // the neincadrat placeholder.
-            if (trafic.StartsWith("TCP"))
+            // "TCP" and "UDP" do not start with "TCP " or "UDP ", and it returns the neincadrat
+            // placeholder.
+            if (trafic.StartsWith("TCP "))
             {
                 p = gaseste("TCP");
             }
             else
             {
-                if (trafic.StartsWith("UDP"))
+                if (trafic.StartsWith("UDP "))
                 {
                     p = gaseste("UDP");
                 }
