@@ -84,6 +84,9 @@ namespace Utils
         [DllImport("wpcap.dll")]
         public static extern int pcap_next_ex(pcap* p, pcap_pkthdr** pkt_header, byte** pkt_data);
 
+        [DllImport("wpcap.dll", CharSet = CharSet.Ansi)]
+        public static extern int pcap_setnonblock(pcap* p, int nonblock, StringBuilder errbuf);
+
         [DllImport("wpcap.dll")]
         public static extern void pcap_close(pcap* p);
     }

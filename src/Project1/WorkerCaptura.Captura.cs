@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.ComponentModel;
+using System.Threading;
 
 namespace Project1
 {
@@ -16,6 +17,10 @@ namespace Project1
                 return;
             StringBuilder eroare = new StringBuilder(256);
             adhandle = Utils.Utils.pcap_open_live(nume, 65536, 1, 1000, eroare);
+            // libpcap on Linux does not end a read on its timeout while no packet comes, so the
+            // loop polls instead and still sees a cancel.
+            if (adhandle != null)
+                Utils.Utils.pcap_setnonblock(adhandle, 1, eroare);
         }
 
         /// <summary>
@@ -34,8 +39,13 @@ namespace Project1
                 int rez = Utils.Utils.pcap_next_ex(adhandle, &antet, &pachet);
                 if (rez < 0)
                     break;
-                // 0 is the read timeout; 0x0800 is the IPv4 Ethernet type.
-                if (rez == 0 || antet->caplen < 34 || pachet[12] != 0x08 || pachet[13] != 0x00)
+                if (rez == 0)
+                {
+                    Thread.Sleep(100);
+                    continue;
+                }
+                // 0x0800 is the IPv4 Ethernet type.
+                if (antet->caplen < 34 || pachet[12] != 0x08 || pachet[13] != 0x00)
                     continue;
                 adauga(pachet + 14, antet->len);
             }
