@@ -91,13 +91,14 @@ namespace Project1.Tests
         {
             using (Form1 f = Porneste())
             {
-                MouseEventArgs dublu = new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0);
-                Click(f, "notifyIcon1_MouseDoubleClick", dublu);
-                Asteapta(() => false, 1000);
-                Console.WriteLine("DBG1 " + f.WindowState + " " + f.Visible);
-                Click(f, "notifyIcon1_MouseDoubleClick", dublu);
-                Asteapta(() => false, 1000);
-                Console.WriteLine("DBG2 " + f.WindowState + " " + f.Visible);
+                // The window manager (openbox in the README's test command) minimises it.
+                Minimizeaza(f);
+                Assert.True(Asteapta(() => !f.Visible, 3000));
+            }
+            using (Form1 f = Porneste())
+            {
+                Click(f, "notifyIcon1_MouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+                Assert.True(Asteapta(() => !f.Visible, 3000));
             }
         }
     }
