@@ -115,8 +115,7 @@ namespace Project1.Tests
                 Assert.Equal("Nu se poate face update in timp ce este pornita filtrarea.", Camp<Label>(f, "label_DatabaseMessage").Text);
 
                 Click(f, "label_StopFiltrare_Click");
-                WorkerFilter filtru = Camp<WorkerFilter>(f, "workerFilter");
-                Assert.True(Asteapta(() => !filtru.Ocupat() && !Camp<System.ComponentModel.BackgroundWorker>(filtru, "workerReguli").IsBusy, 30000));
+                Assert.True(FiltrulSaOprit(Camp<WorkerFilter>(f, "workerFilter")));
             }
         }
     }

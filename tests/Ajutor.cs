@@ -44,6 +44,16 @@ namespace Project1.Tests
             return cond();
         }
 
+        /// <summary>
+        /// Runs the message loop until both filter workers have ended their last sleep, as the
+        /// program's UI thread would after Stop Filtrare.
+        /// </summary>
+        public static bool FiltrulSaOprit(WorkerFilter filtru)
+        {
+            System.ComponentModel.BackgroundWorker reguli = Camp<System.ComponentModel.BackgroundWorker>(filtru, "workerReguli");
+            return Asteapta(() => !filtru.Ocupat() && !reguli.IsBusy, 30000);
+        }
+
         public static void Udp(int port, int cate, int lungime)
         {
             using (UdpClient u = new UdpClient())

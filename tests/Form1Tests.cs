@@ -48,15 +48,21 @@ namespace Project1.Tests
             }
         }
 
+        /// <summary>Starts capture on lo and sends UDP datagrams to the port.</summary>
+        static void CapteazaPeLo(Form1 f, int port, int cate, int lungime)
+        {
+            Camp<ListBox>(f, "listBoxInterfete").SelectedItem = "lo";
+            Click(f, "label_StartCaptare_Click");
+            Udp(port, cate, lungime);
+            Thread.Sleep(1500);
+        }
+
         [Fact]
         public void AnalizaArataConexiunileCaptate()
         {
             using (Form1 f = Porneste())
             {
-                Camp<ListBox>(f, "listBoxInterfete").SelectedItem = "lo";
-                Click(f, "label_StartCaptare_Click");
-                Udp(30301, 2, 50);
-                Thread.Sleep(1500);
+                CapteazaPeLo(f, 30301, 2, 50);
                 Click(f, "label_StopCaptare_Click");
 
                 Click(f, "label_Refresh_Click");
@@ -73,10 +79,7 @@ namespace Project1.Tests
         {
             using (Form1 f = Porneste())
             {
-                Camp<ListBox>(f, "listBoxInterfete").SelectedItem = "lo";
-                Click(f, "label_StartCaptare_Click");
-                Udp(30302, 1, 10);
-                Thread.Sleep(1500);
+                CapteazaPeLo(f, 30302, 1, 10);
                 Assert.NotEmpty(Camp<System.Collections.Hashtable>(f, "analizaDate"));
 
                 Click(f, "pictureBoxConexiuniSterge_Click");

@@ -46,15 +46,10 @@ namespace Project1.Tests
             return i;
         }
 
-        /// <summary>
-        /// Stops the filter and runs the message loop until both workers have ended their last
-        /// sleep, as the program's UI thread would.
-        /// </summary>
         string Opreste()
         {
             string rez = filtru.Termina();
-            System.ComponentModel.BackgroundWorker reguli = Camp<System.ComponentModel.BackgroundWorker>(filtru, "workerReguli");
-            Assert.True(Asteapta(() => !filtru.Ocupat() && !reguli.IsBusy, 30000));
+            Assert.True(FiltrulSaOprit(filtru));
             return rez;
         }
 
