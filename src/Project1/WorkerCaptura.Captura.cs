@@ -8,8 +8,8 @@ namespace Project1
     public partial class WorkerCaptura
     {
         /// <summary>
-        /// Opens the device for live capture, promiscuous, with a one second read timeout so the
-        /// capture loop sees a cancel. A running capture is left alone.
+        /// Opens the device for live capture, promiscuous, with packets handed on at least once a
+        /// second. A running capture is left alone.
         /// </summary>
         public unsafe void Initializare(string nume)
         {
