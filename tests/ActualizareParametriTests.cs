@@ -85,16 +85,26 @@ namespace Project1.Tests
         [Fact]
         public void DupaOEroareConexiuneaSeInchide()
         {
-            Sql("RENAME TABLE rezultate TO rezultate_lipsa");
-            try
+            ArrayList reguli = new ArrayList { new Regula("10.0.0.1", "255.255.255.255", "10.0.0.2", "255.255.255.255", 0, 80, 0, 2, DateTime.Now, 1000, 5000) };
+            ArrayList alerte = new ArrayList { new Alerta("SYN Flood", "10.0.0.1", "10.0.0.2", 1000, 7, DateTime.Now) };
+            // Each step fails on a missing table, then must reach the database again.
+            foreach (Tuple<string, Func<string>> pas in new[] {
+                Tuple.Create("rezultate", (Func<string>)actualizare.stergeRezultate),
+                Tuple.Create("rezultate", (Func<string>)(() => actualizare.publicaReguli(reguli))),
+                Tuple.Create("rezultate", (Func<string>)(() => actualizare.publicaAlerte(alerte))),
+                Tuple.Create("parametri", (Func<string>)actualizare.actualizare) })
             {
-                Assert.StartsWith("eroare: ", actualizare.stergeRezultate());
+                Sql("RENAME TABLE " + pas.Item1 + " TO lipsa");
+                try
+                {
+                    Assert.StartsWith("eroare: ", pas.Item2());
+                }
+                finally
+                {
+                    Sql("RENAME TABLE lipsa TO " + pas.Item1);
+                }
+                Assert.DoesNotContain("eroare", pas.Item2());
             }
-            finally
-            {
-                Sql("RENAME TABLE rezultate_lipsa TO rezultate");
-            }
-            Assert.Equal("Rezultatele au fost sterse din baza de date.", actualizare.stergeRezultate());
         }
 
         [Fact]

@@ -65,9 +65,17 @@ namespace Project1.Tests
         public void PornesteSiOpresteFiltrul()
         {
             Assert.Equal("Nu este selectata interfata.", new WorkerFilter(date, profiluri, atacuri, consola).Incepe());
+            SetCamp(filtru, "catSaDoarma", 100);
             Assert.Equal("Filtrul a fost setat pe interfata.", filtru.Incepe());
             Assert.Equal("Filtrul a fost setat deja pe interfata.", filtru.Incepe());
             Assert.True(filtru.Ocupat());
+            Asteapta(() => false, 500);
+            Assert.Equal("Filtrul a fost scos de pe interfata.", filtru.Termina());
+            // The main worker ends after its short sleep; the rule worker is still in its 7 s one.
+            Assert.True(Asteapta(() => !filtru.Ocupat(), 5000));
+            Assert.Equal("Filtrul a fost setat deja pe interfata.", filtru.Incepe());
+            Assert.True(FiltrulSaOprit(filtru));
+            Assert.Equal("Filtrul a fost setat pe interfata.", filtru.Incepe());
             Assert.Equal("Filtrul a fost scos de pe interfata.", Opreste());
         }
 
@@ -86,14 +94,17 @@ namespace Project1.Tests
             Conexiune("10.0.0.1", "10.0.0.2", 5001, "UDP 5001", 2).nr_pachete_perioada = 5;
             Conexiune("10.0.0.1", "10.0.0.2", 6002, "UDP 6002", 2);
             Conexiune("10.0.0.3", "10.0.0.255", 100000, "ICMP", 2);
-            Conexiune("10.0.0.4", "10.0.0.5", 100000, "ICMP", 2).icmp_reply = 6;
+            InformatiiConexiune ping = Conexiune("10.0.0.4", "10.0.0.5", 100000, "ICMP", 2);
+            ping.icmp_reply = 6;
+            ping.nr_pachete_perioada = 6;
             Conexiune("10.0.0.5", "10.0.0.4", 100000, "ICMP", 2);
 
             filtru.Incepe();
             Trecere();
             Opreste();
 
-            Regula regula = (Regula)filtru.reguli.Cast<Regula>().Single();
+            Assert.Equal(2, filtru.reguli.Cast<Regula>().Single(r => r.protocol == 1).directie);
+            Regula regula = filtru.reguli.Cast<Regula>().Single(r => r.protocol == 0);
             Assert.Equal("10.0.0.2", regula.destinatie_ip);
             Assert.Equal(80, regula.destinatie_port);
             Assert.Equal(2, regula.directie);
@@ -129,8 +140,8 @@ namespace Project1.Tests
             lock (filtru.reguli.SyncRoot)
                 Assert.Empty(filtru.reguli);
             Opreste();
-            // Both lines read the same, so the list shows one; rez 0: the filter held the rule.
-            Assert.Equal("rez 0", consola.Items.Cast<string>().Single(l => l.StartsWith("Regula! (scoasa)")).Split(',').Last());
+            // One line for each rule; rez 0: the filter held the rule.
+            Assert.Equal(new[] { "rez 0", "rez 0" }, consola.Items.Cast<string>().Where(l => l.StartsWith("Regula! (scoasa)")).Select(l => l.Split(',').Last()));
         }
     }
 }

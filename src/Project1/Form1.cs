@@ -86,8 +86,9 @@ namespace Project1 {
         private System.Windows.Forms.Label label_StatusDatabase;
 
         /// <summary>
-        /// If any step fails, the base form is disposed before the exception leaves the
-        /// constructor, so components created by InitializeComponent are not left alive.
+        /// If any step fails, the form and its designer components are disposed before the
+        /// exception leaves the constructor, so components created by InitializeComponent are
+        /// not left alive.
         /// initializeAnalizaDate must follow InitializeComponent because it adds columns to list
         /// views created there.
         /// </summary>
@@ -104,7 +105,7 @@ namespace Project1 {
             }
             finally {
                 if (!initializat) {
-                    base.Dispose(true);
+                    Dispose(true);
                 }
             }
         }
@@ -1345,19 +1346,27 @@ namespace Project1 {
         }
 
         private void label_StatusReguli_MouseEnter(object sender, EventArgs e) {
+            Font vechi = label_StatusReguli.Font;
             label_StatusReguli.Font = new System.Drawing.Font("Candara", 9.75F, System.Drawing.FontStyle.Underline, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            vechi.Dispose();
         }
 
         private void label_StatusReguli_MouseLeave(object sender, EventArgs e) {
+            Font vechi = label_StatusReguli.Font;
             label_StatusReguli.Font = new System.Drawing.Font("Candara", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            vechi.Dispose();
         }
 
         private void label_StatusAlerte_MouseEnter(object sender, EventArgs e) {
+            Font vechi = label_StatusAlerte.Font;
             label_StatusAlerte.Font = new System.Drawing.Font("Candara", 9.75F, System.Drawing.FontStyle.Underline, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            vechi.Dispose();
         }
 
         private void label_StatusAlerte_MouseLeave(object sender, EventArgs e) {
+            Font vechi = label_StatusAlerte.Font;
             label_StatusAlerte.Font = new System.Drawing.Font("Candara", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            vechi.Dispose();
         }
 
         private void pictureBoxStatusMenu_MouseEnter(object sender, EventArgs e) {
@@ -1386,7 +1395,10 @@ namespace Project1 {
             Color green = Color.FromArgb(10,0, 0, 0);
             Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(p1, p2, green, blue);
             
-            g.DrawString(".configurare", new Font("Candara", 100, FontStyle.Bold, GraphicsUnit.Point), brush, 0, 380);
+            Font font = new Font("Candara", 100, FontStyle.Bold, GraphicsUnit.Point);
+            g.DrawString(".configurare", font, brush, 0, 380);
+            font.Dispose();
+            brush.Dispose();
         }
         private void panel2_pachete_Paint(object sender, PaintEventArgs e) {
             Graphics g = null;
@@ -1400,7 +1412,10 @@ namespace Project1 {
             Color green = Color.FromArgb(10, 0, 0, 0);
             Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(p1, p2, green, blue);
 
-            g.DrawString(".filtrare", new Font("Candara", 100, FontStyle.Bold, GraphicsUnit.Point), brush, 80, 380);
+            Font font = new Font("Candara", 100, FontStyle.Bold, GraphicsUnit.Point);
+            g.DrawString(".filtrare", font, brush, 80, 380);
+            font.Dispose();
+            brush.Dispose();
         }
         private void panel3_analiza_Paint(object sender, PaintEventArgs e) {
             Graphics g = null;
@@ -1414,7 +1429,10 @@ namespace Project1 {
             Color green = Color.FromArgb(10, 0, 0, 0);
             Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(p1, p2, green, blue);
             
-            g.DrawString(".conexiuni", new Font("Candara", 100, FontStyle.Bold, GraphicsUnit.Point), brush, 0, 380);
+            Font font = new Font("Candara", 100, FontStyle.Bold, GraphicsUnit.Point);
+            g.DrawString(".conexiuni", font, brush, 0, 380);
+            font.Dispose();
+            brush.Dispose();
         }
         private void panel4_Database_Paint(object sender, PaintEventArgs e) {
             Graphics g = null;
@@ -1428,7 +1446,10 @@ namespace Project1 {
             Color green = Color.FromArgb(10, 0, 0, 0);
             Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(p1, p2, green, blue);
 
-            g.DrawString(".profiluri", new Font("Candara", 100, FontStyle.Bold, GraphicsUnit.Point), brush, 0, 380);
+            Font font = new Font("Candara", 100, FontStyle.Bold, GraphicsUnit.Point);
+            g.DrawString(".profiluri", font, brush, 0, 380);
+            font.Dispose();
+            brush.Dispose();
         }
         private void panel5_Status_Paint(object sender, PaintEventArgs e) {
             Graphics g = null;
@@ -1444,13 +1465,17 @@ namespace Project1 {
 
             SolidBrush whiteSemiTransparentBrush = new SolidBrush(Color.FromArgb(70, 255, 255, 255));
 
-            g.DrawString(".status", new Font("Candara", 100, FontStyle.Bold, GraphicsUnit.Point), brush, 140, 380);
+            Font font = new Font("Candara", 100, FontStyle.Bold, GraphicsUnit.Point);
+            g.DrawString(".status", font, brush, 140, 380);
             // These three translucent rectangles sit behind the status groups: database, capture
             // and filtering at y 39, rules and alerts at y 178, connections at y 279. They must be
             // kept aligned with the designer positions of those controls.
             g.FillRectangle(whiteSemiTransparentBrush, 11, 39, 517, 135);
             g.FillRectangle(whiteSemiTransparentBrush, 11, 178, 517, 97);
             g.FillRectangle(whiteSemiTransparentBrush, 11, 279, 517, 54);
+            font.Dispose();
+            brush.Dispose();
+            whiteSemiTransparentBrush.Dispose();
         }
         /// <summary>
         /// This handler is not attached to any event in InitializeComponent.

@@ -72,12 +72,12 @@ namespace Project1
 
         /// <summary>
         /// Both workers start only after filtru.deschide returns 0. When the filter is already
-        /// running, nothing is reopened.
+        /// running, or either worker is still in its last sleep after Termina, nothing is reopened.
         /// </summary>
         public String Incepe()
         {
             String rez;
-            if (worker.IsBusy)
+            if (worker.IsBusy || workerReguli.IsBusy)
             {
                 rez = "Filtrul a fost setat deja pe interfata.";
             }
@@ -219,7 +219,7 @@ namespace Project1
                                     lock (alerte.SyncRoot)
                                     {
                                         alertaBroadcast = new Alerta("Broadcast", con.sursa, con.destinatie, 0, ((InformatiiConexiune)date[con]).nr_pachete, data);
-                                        worker.ReportProgress(0, "Alerta! (" + data.ToString("MM-dd hh:mm") + ") Broadcast: " + con.sursa+" catre "+con.destinatie);
+                                        worker.ReportProgress(0, "Alerta! (" + data.ToString("MM-dd HH:mm") + ") Broadcast: " + con.sursa+" catre "+con.destinatie);
                                         // The alertat flag is shared by the broadcast and
                                         // tunnelling checks, so once either alert is raised the
                                         // other is not added again for the same connection. The
@@ -279,7 +279,7 @@ namespace Project1
                                             if (deAlertat)
                                             {
                                                 alerte.Add(alertaPortScan);
-                                                worker.ReportProgress(0, "Alerta! (" + data.ToString("MM-dd hh:mm") + ") PortScan/Conexiuni>" + (int)parametriAtacuri["PORTSCAN"] + " : " + con.sursa + " catre " + con.destinatie);
+                                                worker.ReportProgress(0, "Alerta! (" + data.ToString("MM-dd HH:mm") + ") PortScan/Conexiuni>" + (int)parametriAtacuri["PORTSCAN"] + " : " + con.sursa + " catre " + con.destinatie);
                                             }
                                         }
                                     }
@@ -297,7 +297,7 @@ namespace Project1
                                         if (((InformatiiConexiune)date[con]).directie == 0)
                                         {
                                             filtru.adauga_filtru(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 1, 0);
-                                            worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd hh:mm") + ") Depasire ICMP: " + con.sursa + " catre " + con.destinatie);
+                                            worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd HH:mm") + ") Depasire ICMP: " + con.sursa + " catre " + con.destinatie);
                                             lock (reguli.SyncRoot)
                                             {
                                                 reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 1, 0, data, timp, ((InformatiiConexiune)date[con]).nr_pachete_perioada));
@@ -307,7 +307,7 @@ namespace Project1
                                             if (((InformatiiConexiune)date[con]).directie == 1)
                                             {
                                                 filtru.adauga_filtru(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 1, 1);
-                                                worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd hh:mm") + ") Depasire ICMP: " + con.sursa + " catre " + con.destinatie);
+                                                worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd HH:mm") + ") Depasire ICMP: " + con.sursa + " catre " + con.destinatie);
                                                 lock (reguli.SyncRoot)
                                                 {
                                                     reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 1, 1, data, timp, ((InformatiiConexiune)date[con]).nr_pachete_perioada));
@@ -316,7 +316,7 @@ namespace Project1
                                             else
                                             {
                                                 int rez = filtru.adauga_filtru(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 1, 2);
-                                                worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd hh:mm") + ") Depasire ICMP: " + con.sursa + " catre " + con.destinatie + ",rez " + rez);
+                                                worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd HH:mm") + ") Depasire ICMP: " + con.sursa + " catre " + con.destinatie + ",rez " + rez);
                                                 lock (reguli.SyncRoot)
                                                 {
                                                     reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 1, 2, data, timp, ((InformatiiConexiune)date[con]).nr_pachete_perioada));
@@ -339,7 +339,7 @@ namespace Project1
                                                 if (((InformatiiConexiune)date[con]).alertat == false)
                                                 {
                                                     alerte.Add(alertaICMPTunel);
-                                                    worker.ReportProgress(0, "Alerta! (" + data.ToString("MM-dd hh:mm") + ") ICMP Tunneling: " + con.sursa + " catre " + con.destinatie);
+                                                    worker.ReportProgress(0, "Alerta! (" + data.ToString("MM-dd HH:mm") + ") ICMP Tunneling: " + con.sursa + " catre " + con.destinatie);
                                                     ((InformatiiConexiune)date[con]).alertat = true;
                                                 }   
                                             }   
@@ -353,7 +353,7 @@ namespace Project1
                                         if (((InformatiiConexiune)date[con]).directie == 0)
                                         {
                                             filtru.adauga_filtru(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 0, 0);
-                                            worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd hh:mm") + ") Depasire: " + con.sursa + " catre " + con.destinatie + ":" + con.port);
+                                            worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd HH:mm") + ") Depasire: " + con.sursa + " catre " + con.destinatie + ":" + con.port);
                                             lock (reguli.SyncRoot)
                                             {
                                                 reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 0, 0, data, timp, ((InformatiiConexiune)date[con]).date_perioada));
@@ -363,7 +363,7 @@ namespace Project1
                                             if (((InformatiiConexiune)date[con]).directie == 1)
                                             {
                                                 filtru.adauga_filtru(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 0, 1);
-                                                worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd hh:mm") + ") Depasire: " + con.sursa + " catre " + con.destinatie + ":" + con.port);
+                                                worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd HH:mm") + ") Depasire: " + con.sursa + " catre " + con.destinatie + ":" + con.port);
                                                 lock (reguli.SyncRoot)
                                                 {
                                                     reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 0, 1, data, timp, ((InformatiiConexiune)date[con]).date_perioada));
@@ -372,7 +372,7 @@ namespace Project1
                                             else
                                             {
                                                 int rez = filtru.adauga_filtru(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 0, 2);
-                                                worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd hh:mm") + ") Depasire: " + con.sursa + " catre " + con.destinatie + ":" + con.port + ",rez " + rez);
+                                                worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd HH:mm") + ") Depasire: " + con.sursa + " catre " + con.destinatie + ":" + con.port + ",rez " + rez);
                                                 lock (reguli.SyncRoot)
                                                 {
                                                     reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 0, 2, data, timp, ((InformatiiConexiune)date[con]).date_perioada));
@@ -389,7 +389,7 @@ namespace Project1
                                             {
                                                 alertaSyn = new Alerta("SYN Flood", con.sursa, con.destinatie, timp, ((InformatiiConexiune)date[con]).nr_pachete, data);
                                                 alerte.Add(alertaSyn);
-                                                worker.ReportProgress(0, "Alerta! (" + data.ToString("MM-dd hh:mm") + ") SYN Flood: " + con.sursa + " catre " + con.destinatie + ":" + con.port);
+                                                worker.ReportProgress(0, "Alerta! (" + data.ToString("MM-dd HH:mm") + ") SYN Flood: " + con.sursa + " catre " + con.destinatie + ":" + con.port);
                                                 ((InformatiiConexiune)date[con]).numar_syn = 0;
                                             }   
                                         }
@@ -406,7 +406,7 @@ namespace Project1
                                                 {
                                                     alertaUDP = new Alerta("UDP Flood", con.sursa, con.destinatie, timp, ((InformatiiConexiune)date[con]).nr_pachete, data);
                                                     alerte.Add(alertaUDP);
-                                                    worker.ReportProgress(0, "Alerta! (" + data.ToString("MM-dd hh:mm") + ") UDP Flood: " + con.sursa + " catre " + con.destinatie + ":" + con.port);
+                                                    worker.ReportProgress(0, "Alerta! (" + data.ToString("MM-dd HH:mm") + ") UDP Flood: " + con.sursa + " catre " + con.destinatie + ":" + con.port);
                                                 }   
                                             }   
                                         }
@@ -486,9 +486,7 @@ namespace Project1
                             {
                                 r = (Regula)reguli[i];
                                 int rez = filtru.scoate_filtru(r.sursa_ip, r.sursa_ip_masca, r.destinatie_ip, r.destinatie_ip_masca, r.sursa_port, r.destinatie_port, r.protocol, r.directie);
-                                // This reports through the main worker, so the message is only
-                                // shown while that worker is running.
-                                worker.ReportProgress(0, "Regula! (scoasa) (" + r.data.ToString("MM-dd hh:mm") + ") Depasire: " + r.sursa_ip + " catre " + r.destinatie_ip + " ,rez " + rez);
+                                workerReguli.ReportProgress(0, "Regula! (scoasa) (" + r.data.ToString("MM-dd HH:mm") + ") Depasire: " + r.sursa_ip + " catre " + r.destinatie_ip + " ,rez " + rez);
                                 reguli.Remove(r);
                                 i--;
                             }
