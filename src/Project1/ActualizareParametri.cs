@@ -18,24 +18,24 @@ namespace Project1
         /// Builds the MySQL connection string from the given parts; the connection is opened and
         /// closed per operation.
         /// </summary>
-        public ActualizareParametri(Hashtable p1,Hashtable p2, string host, String user, String parola, String bd)
+        public ActualizareParametri(Hashtable parametri_p,Hashtable parametriAtacuri_p, string host, String user, String parola, String bd)
         {
             string conexiune;
             conexiune = "Database=" + bd + ";Data Source=" + host + ";User Id=" + user + ";Password=" + parola;
             conexiuneBazaDate = new MySqlConnection(conexiune);
-            parametri = p1;
-            parametriAtacuri = p2;
+            parametri = parametri_p;
+            parametriAtacuri = parametriAtacuri_p;
             actualizat = false;
         }
 
-        public ActualizareParametri(Hashtable p1, Hashtable p2)
+        public ActualizareParametri(Hashtable parametri_p, Hashtable parametriAtacuri_p)
         {
             string conexiune;
             // Fixed connection settings used when no host or credentials are passed.
             conexiune = "Database=proiect_ap;Data Source=203.0.113.10;User Id=proiect_ap;Password=<password>";
             conexiuneBazaDate = new MySqlConnection(conexiune);
-            parametri = p1;
-            parametriAtacuri = p2;
+            parametri = parametri_p;
+            parametriAtacuri = parametriAtacuri_p;
             actualizat = false;
         }
 
@@ -55,8 +55,8 @@ namespace Project1
             String comanda2 = "";
 
       
-            MySqlCommand command = null; ;
-            MySqlCommand parametruIP = null;
+            MySqlCommand command = null;
+            MySqlCommand commandParametri = null;
             MySqlDataReader reader = null;
             Perioada param;
             
@@ -65,7 +65,7 @@ namespace Project1
             comanda2 = "SELECT * FROM proiect_ap.parametri";
 
             command = new MySqlCommand(comanda1, conexiuneBazaDate);
-            parametruIP = new MySqlCommand(comanda2, conexiuneBazaDate);
+            commandParametri = new MySqlCommand(comanda2, conexiuneBazaDate);
             
 
              try
@@ -98,7 +98,7 @@ namespace Project1
                 // The first reader must be closed before the second command runs, since one
                 // connection allows only one open reader.
                 reader.Close();
-                reader = parametruIP.ExecuteReader();
+                reader = commandParametri.ExecuteReader();
                 parametriAtacuri.Clear();
                 while (reader.Read())
                 {

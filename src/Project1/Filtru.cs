@@ -84,16 +84,10 @@ namespace Project1
         /// </summary>
         public int inchide()
         {
-        
-         int retValuetod;
-          int retValuetod2;
-      
-         retValuetod = (int)Module1.PfUnBindInterface(Marshal.ReadInt32(interface_handle));
-        if (retValuetod != 0)
+        if (Module1.PfUnBindInterface(Marshal.ReadInt32(interface_handle)) != 0)
              return (int)Utils.Utils.ErrorCodes.ERROR_UNBIND_INTERFACE;
 
-        retValuetod2 = (int)Module1.PfDeleteInterface(Marshal.ReadInt32(interface_handle));
-        if (retValuetod2 != 0)
+        if (Module1.PfDeleteInterface(Marshal.ReadInt32(interface_handle)) != 0)
             return (int)Utils.Utils.ErrorCodes.ERROR_DELETE_INTERFACE;
 
          return (int)Utils.Utils.ErrorCodes.ERROR_NOERROR;
