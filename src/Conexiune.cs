@@ -30,12 +30,8 @@ class Conexiune
 
     public override int GetHashCode()
     {
-        int h;
-        int hport = port;
         // Summing means swapping source and destination gives the same hash, though Equals still
         // tells them apart.
-        h = sursa.GetHashCode() + destinatie.GetHashCode() + hport.GetHashCode();
-
-        return h;
+        return sursa.GetHashCode() + destinatie.GetHashCode() + port.GetHashCode();
     }
 }

@@ -85,8 +85,7 @@ namespace Project1
             {
                 if (adresa_interfata != null)
                 {
-                    int a = filtru.deschide(adresa_interfata);
-                    if (a == 0)
+                    if (filtru.deschide(adresa_interfata) == (int)Utils.Utils.ErrorCodes.ERROR_NOERROR)
                     {
                         worker.RunWorkerAsync();
                         workerReguli.RunWorkerAsync();
@@ -116,8 +115,7 @@ namespace Project1
             {
                 worker.CancelAsync();
                 workerReguli.CancelAsync();
-                int a = filtru.inchide();
-                if (a == 0)
+                if (filtru.inchide() == (int)Utils.Utils.ErrorCodes.ERROR_NOERROR)
                 {
                     rez = "Filtrul a fost scos de pe interfata.";
                 }
@@ -288,7 +286,7 @@ namespace Project1
                                 if (p.trafic.Equals("ICMP"))
                                 {
                                     // ICMP is limited by packet count per period; other traffic is
-                                    // limited by bytes per period, at line 313. The last argument
+                                    // limited by bytes per period, below. The last argument
                                     // of adauga_filtru is the direction, and the matching Regula
                                     // is stored so the rule can be removed later with the same
                                     // arguments.
@@ -296,30 +294,30 @@ namespace Project1
                                     {
                                         if (((InformatiiConexiune)date[con]).directie == 0)
                                         {
-                                            filtru.adauga_filtru(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 1, 0);
+                                            filtru.adauga_filtru(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, (int)Utils.Utils.Protocol.PROTOCOL_ICMP, 0);
                                             worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd HH:mm") + ") Depasire ICMP: " + con.sursa + " catre " + con.destinatie);
                                             lock (reguli.SyncRoot)
                                             {
-                                                reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 1, 0, data, timp, ((InformatiiConexiune)date[con]).nr_pachete_perioada));
+                                                reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, (int)Utils.Utils.Protocol.PROTOCOL_ICMP, 0, data, timp, ((InformatiiConexiune)date[con]).nr_pachete_perioada));
                                             }   
                                         }
                                         else
                                             if (((InformatiiConexiune)date[con]).directie == 1)
                                             {
-                                                filtru.adauga_filtru(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 1, 1);
+                                                filtru.adauga_filtru(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, (int)Utils.Utils.Protocol.PROTOCOL_ICMP, 1);
                                                 worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd HH:mm") + ") Depasire ICMP: " + con.sursa + " catre " + con.destinatie);
                                                 lock (reguli.SyncRoot)
                                                 {
-                                                    reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 1, 1, data, timp, ((InformatiiConexiune)date[con]).nr_pachete_perioada));
+                                                    reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, (int)Utils.Utils.Protocol.PROTOCOL_ICMP, 1, data, timp, ((InformatiiConexiune)date[con]).nr_pachete_perioada));
                                                 }   
                                             }
                                             else
                                             {
-                                                int rez = filtru.adauga_filtru(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 1, 2);
+                                                int rez = filtru.adauga_filtru(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, (int)Utils.Utils.Protocol.PROTOCOL_ICMP, 2);
                                                 worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd HH:mm") + ") Depasire ICMP: " + con.sursa + " catre " + con.destinatie + ",rez " + rez);
                                                 lock (reguli.SyncRoot)
                                                 {
-                                                    reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 1, 2, data, timp, ((InformatiiConexiune)date[con]).nr_pachete_perioada));
+                                                    reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, (int)Utils.Utils.Protocol.PROTOCOL_ICMP, 2, data, timp, ((InformatiiConexiune)date[con]).nr_pachete_perioada));
                                                 }   
                                             }
                                     }
@@ -352,30 +350,30 @@ namespace Project1
                                     {
                                         if (((InformatiiConexiune)date[con]).directie == 0)
                                         {
-                                            filtru.adauga_filtru(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 0, 0);
+                                            filtru.adauga_filtru(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, (int)Utils.Utils.Protocol.PROTOCOL_ANY, 0);
                                             worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd HH:mm") + ") Depasire: " + con.sursa + " catre " + con.destinatie + ":" + con.port);
                                             lock (reguli.SyncRoot)
                                             {
-                                                reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 0, 0, data, timp, ((InformatiiConexiune)date[con]).date_perioada));
+                                                reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, (int)Utils.Utils.Protocol.PROTOCOL_ANY, 0, data, timp, ((InformatiiConexiune)date[con]).date_perioada));
                                             }   
                                         }
                                         else
                                             if (((InformatiiConexiune)date[con]).directie == 1)
                                             {
-                                                filtru.adauga_filtru(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 0, 1);
+                                                filtru.adauga_filtru(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, (int)Utils.Utils.Protocol.PROTOCOL_ANY, 1);
                                                 worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd HH:mm") + ") Depasire: " + con.sursa + " catre " + con.destinatie + ":" + con.port);
                                                 lock (reguli.SyncRoot)
                                                 {
-                                                    reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 0, 1, data, timp, ((InformatiiConexiune)date[con]).date_perioada));
+                                                    reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, (int)Utils.Utils.Protocol.PROTOCOL_ANY, 1, data, timp, ((InformatiiConexiune)date[con]).date_perioada));
                                                 }   
                                             }
                                             else
                                             {
-                                                int rez = filtru.adauga_filtru(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 0, 2);
+                                                int rez = filtru.adauga_filtru(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, (int)Utils.Utils.Protocol.PROTOCOL_ANY, 2);
                                                 worker.ReportProgress(0, "Regula! (" + data.ToString("MM-dd HH:mm") + ") Depasire: " + con.sursa + " catre " + con.destinatie + ":" + con.port + ",rez " + rez);
                                                 lock (reguli.SyncRoot)
                                                 {
-                                                    reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, 0, 2, data, timp, ((InformatiiConexiune)date[con]).date_perioada));
+                                                    reguli.Add(new Regula(con.sursa, "255.255.255.255", con.destinatie, "255.255.255.255", 0, con.port, (int)Utils.Utils.Protocol.PROTOCOL_ANY, 2, data, timp, ((InformatiiConexiune)date[con]).date_perioada));
                                                 }   
                                             }
                                     }
@@ -536,8 +534,7 @@ namespace Project1
             IEnumerator ienumerator = null;
             String cheie = null;
 
-            ICollection chei = null;
-            chei = parametriConex.Keys;
+            ICollection chei = parametriConex.Keys;
 
             ienumerator = chei.GetEnumerator();
             while (ienumerator.MoveNext())
