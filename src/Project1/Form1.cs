@@ -870,9 +870,8 @@ namespace Project1 {
                     foreach (Conexiune c in analizaDate.Keys) {
                         ListViewItem t = new ListViewItem();
                         // Ports 999999 and 100000 can never occur as real port numbers, which are
-                        // at most 65535, so they mark special connection kinds. The 999999 rows
-                        // show no source, destination or direction; per their own comments they
-                        // carry DNS traffic.
+                        // at most 65535, so they mark DNS (999999) and ICMP (100000) connections.
+                        // The DNS rows show no source, destination or direction.
                         if (c.port == 999999) { // DNS-------------------------------------------------------------------
                             t.Text = "-";
                             t.SubItems.Add("-");
@@ -884,7 +883,7 @@ namespace Project1 {
                             // truncated: 12.9 shows as "12KB".
                             int date = (int) ((InformatiiConexiune)analizaDate[c]).date;
                             t.SubItems.Add(date.ToString() + "KB");
-                        } else if (c.port == 100000) { // NULL------------------------------------------------------------
+                        } else if (c.port == 100000) { // ICMP------------------------------------------------------------
                             t.Text = c.sursa;
                             t.SubItems.Add(c.destinatie);
                             t.SubItems.Add(((InformatiiConexiune)analizaDate[c]).tip_trafic);
@@ -971,8 +970,7 @@ namespace Project1 {
             pictureBoxConexiuniSterge.Image = (Image)resurse.GetObject("trash");
 
 
-            Color color = Color.FromArgb(182, 242, 255);
-            listBoxInterfete.BackColor = color;
+            listBoxInterfete.BackColor = Color.FromArgb(182, 242, 255);
 
             // Module1.nume_interfete returns a table keyed by interface name. Each value is a
             // Hashtable that listBoxInterfete_SelectedIndexChanged reads.
@@ -983,7 +981,7 @@ namespace Project1 {
             }
 
             label_DatabaseMessage.Text = "Profilurile nu sunt incarcate.";
-            listView_Database.BackColor = Color.FromArgb(182, 242, 255);;
+            listView_Database.BackColor = Color.FromArgb(182, 242, 255);
             listBox_Filtrare.BackColor=Color.FromArgb(182,242,255);
             listViewAnaliza.BackColor= Color.FromArgb(182, 242, 255);
         }
@@ -995,23 +993,23 @@ namespace Project1 {
         /// the new one.
         /// </summary>
         private void listBoxInterfete_SelectedIndexChanged(object sender, EventArgs e) {
-            Hashtable temp = null;
+            Hashtable interfata = null;
             StringBuilder info = null;
             if (listBoxInterfete.SelectedItem != null) {
-                temp = (Hashtable)interfete[listBoxInterfete.SelectedItem.ToString()];
+                interfata = (Hashtable)interfete[listBoxInterfete.SelectedItem.ToString()];
                 info = new StringBuilder();
-                info.Append("Descriere")    .Append(":    ") .Append(temp["Descriere"]).AppendLine();
-                info.Append("Loopback")     .Append(":    ") .Append(temp["Loopback"]).AppendLine();
-                info.Append("Tip adresa")   .Append(":   ")  .Append(temp["Tip adresa"]).AppendLine();
-                info.Append("Adresa")       .Append(":         ")  .Append(temp["Adresa"]).AppendLine();
-                info.Append("Masca")        .Append(":          ")  .Append(temp["Masca"]).AppendLine();
-                info.Append("Broadcast")    .Append(":   ")  .Append(temp["Broadcast"]).AppendLine();
+                info.Append("Descriere")    .Append(":    ") .Append(interfata["Descriere"]).AppendLine();
+                info.Append("Loopback")     .Append(":    ") .Append(interfata["Loopback"]).AppendLine();
+                info.Append("Tip adresa")   .Append(":   ")  .Append(interfata["Tip adresa"]).AppendLine();
+                info.Append("Adresa")       .Append(":         ")  .Append(interfata["Adresa"]).AppendLine();
+                info.Append("Masca")        .Append(":          ")  .Append(interfata["Masca"]).AppendLine();
+                info.Append("Broadcast")    .Append(":   ")  .Append(interfata["Broadcast"]).AppendLine();
 
                 // The address is passed to the workers only when the interface reports one.
                 // Otherwise they keep the previous address while capture and filtering are still
                 // stopped below.
-                if (temp["Adresa"] != null) {
-                    adresaInterfata = temp["Adresa"].ToString();
+                if (interfata["Adresa"] != null) {
+                    adresaInterfata = interfata["Adresa"].ToString();
                     workerCaptura.setAdresa(adresaInterfata);
                     workerFilter.setAdresa(adresaInterfata);
                 }
@@ -1125,8 +1123,7 @@ namespace Project1 {
             if (listBoxInterfete.SelectedItem != null) {
                 workerCaptura.Initializare(listBoxInterfete.SelectedItem.ToString());
                 workerCaptura.Incepe();
-                DateTime dataCurenta = DateTime.Now;
-                dataInceperiiCapturei = dataCurenta;
+                dataInceperiiCapturei = DateTime.Now;
                 esteSetataDataInceperiiCapturei = true;
                 label_StatusCaptare.Text = "Captarea a inceput pe interfata: " + adresaInterfata;
                 pictureBoxStatus2.Image = (Image) resurse.GetObject("ok");
@@ -1384,16 +1381,15 @@ namespace Project1 {
         /// same pattern and differ only in text and x offset.
         /// </summary>
         private void panel1_confInt_Paint(object sender, PaintEventArgs e) {
-            Graphics g = null;
-            g = e.Graphics;
+            Graphics g = e.Graphics;
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 
             PointF p1 = new PointF(0,0);
             PointF p2 = new PointF(700, 0);
 
-            Color blue = Color.FromArgb(50,0, 0, 0);
-            Color green = Color.FromArgb(10,0, 0, 0);
-            Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(p1, p2, green, blue);
+            Color endColor = Color.FromArgb(50,0, 0, 0);
+            Color startColor = Color.FromArgb(10,0, 0, 0);
+            Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(p1, p2, startColor, endColor);
             
             Font font = new Font("Candara", 100, FontStyle.Bold, GraphicsUnit.Point);
             g.DrawString(".configurare", font, brush, 0, 380);
@@ -1401,16 +1397,15 @@ namespace Project1 {
             brush.Dispose();
         }
         private void panel2_pachete_Paint(object sender, PaintEventArgs e) {
-            Graphics g = null;
-            g = e.Graphics;
+            Graphics g = e.Graphics;
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 
             PointF p1 = new PointF(0, 0);
             PointF p2 = new PointF(700, 0);
 
-            Color blue = Color.FromArgb(50, 0, 0, 0);
-            Color green = Color.FromArgb(10, 0, 0, 0);
-            Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(p1, p2, green, blue);
+            Color endColor = Color.FromArgb(50, 0, 0, 0);
+            Color startColor = Color.FromArgb(10, 0, 0, 0);
+            Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(p1, p2, startColor, endColor);
 
             Font font = new Font("Candara", 100, FontStyle.Bold, GraphicsUnit.Point);
             g.DrawString(".filtrare", font, brush, 80, 380);
@@ -1418,16 +1413,15 @@ namespace Project1 {
             brush.Dispose();
         }
         private void panel3_analiza_Paint(object sender, PaintEventArgs e) {
-            Graphics g = null;
-            g = e.Graphics;
+            Graphics g = e.Graphics;
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 
             PointF p1 = new PointF(0, 0);
             PointF p2 = new PointF(700, 0);
 
-            Color blue = Color.FromArgb(50, 0, 0, 0);
-            Color green = Color.FromArgb(10, 0, 0, 0);
-            Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(p1, p2, green, blue);
+            Color endColor = Color.FromArgb(50, 0, 0, 0);
+            Color startColor = Color.FromArgb(10, 0, 0, 0);
+            Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(p1, p2, startColor, endColor);
             
             Font font = new Font("Candara", 100, FontStyle.Bold, GraphicsUnit.Point);
             g.DrawString(".conexiuni", font, brush, 0, 380);
@@ -1435,16 +1429,15 @@ namespace Project1 {
             brush.Dispose();
         }
         private void panel4_Database_Paint(object sender, PaintEventArgs e) {
-            Graphics g = null;
-            g = e.Graphics;
+            Graphics g = e.Graphics;
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 
             PointF p1 = new PointF(0, 0);
             PointF p2 = new PointF(700, 0);
 
-            Color blue = Color.FromArgb(50, 0, 0, 0);
-            Color green = Color.FromArgb(10, 0, 0, 0);
-            Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(p1, p2, green, blue);
+            Color endColor = Color.FromArgb(50, 0, 0, 0);
+            Color startColor = Color.FromArgb(10, 0, 0, 0);
+            Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(p1, p2, startColor, endColor);
 
             Font font = new Font("Candara", 100, FontStyle.Bold, GraphicsUnit.Point);
             g.DrawString(".profiluri", font, brush, 0, 380);
@@ -1452,16 +1445,15 @@ namespace Project1 {
             brush.Dispose();
         }
         private void panel5_Status_Paint(object sender, PaintEventArgs e) {
-            Graphics g = null;
-            g = e.Graphics;
+            Graphics g = e.Graphics;
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 
             PointF p1 = new PointF(0, 0);
             PointF p2 = new PointF(700, 0);
 
-            Color blue = Color.FromArgb(50, 0, 0, 0);
-            Color green = Color.FromArgb(10, 0, 0, 0);
-            Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(p1, p2, green, blue);
+            Color endColor = Color.FromArgb(50, 0, 0, 0);
+            Color startColor = Color.FromArgb(10, 0, 0, 0);
+            Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(p1, p2, startColor, endColor);
 
             SolidBrush whiteSemiTransparentBrush = new SolidBrush(Color.FromArgb(70, 255, 255, 255));
 
@@ -1481,10 +1473,9 @@ namespace Project1 {
         /// This handler is not attached to any event in InitializeComponent.
         /// </summary>
         private void SplitPanel_Paint(object sender, PaintEventArgs e) {
-            SolidBrush whiteSemiTransparentBrush = new SolidBrush(Color.FromArgb(70, 0, 0, 0));
-            Graphics g = null;
-            g = e.Graphics;
-            g.FillRectangle(whiteSemiTransparentBrush, 0, 0, splitContainer1.SplitterDistance, splitContainer1.Height);
+            SolidBrush blackSemiTransparentBrush = new SolidBrush(Color.FromArgb(70, 0, 0, 0));
+            Graphics g = e.Graphics;
+            g.FillRectangle(blackSemiTransparentBrush, 0, 0, splitContainer1.SplitterDistance, splitContainer1.Height);
         }
         #endregion
         #region Resize
