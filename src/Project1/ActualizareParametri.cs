@@ -107,11 +107,6 @@ namespace Project1
                     parametriAtacuri.Add(reader.GetString(0), reader.GetInt32(1));
                 }
                 reader.Close();
-                
-                
-                // The finally below also closes the connection when an exception is caught, so the
-                // next Open does not fail.
-                conexiuneBazaDate.Close();
             }
             catch (MySqlException e)
             {
@@ -140,7 +135,6 @@ namespace Project1
                  command = new MySqlCommand(comanda1, conexiuneBazaDate);
                 conexiuneBazaDate.Open();
                 command.ExecuteNonQuery();
-                conexiuneBazaDate.Close();
             }
             catch (MySqlException e)
             {
@@ -197,7 +191,6 @@ namespace Project1
                          command.Parameters.AddWithValue("@data", ((Regula)rezultate[i]).data.ToString("yyyy-MM-dd HH:mm:ss"));
                          command.ExecuteNonQuery();
                      }
-                     conexiuneBazaDate.Close();
                  }
              }
              catch (MySqlException e)
@@ -245,7 +238,6 @@ namespace Project1
                          command.Parameters.AddWithValue("@data", ((Alerta)rezultate[i]).data.ToString("yyyy-MM-dd HH:mm:ss"));
                          command.ExecuteNonQuery();
                      }
-                     conexiuneBazaDate.Close();
                  }
                 
              }
