@@ -102,6 +102,11 @@ namespace Project1.Tests
             {
                 Click(f, "notifyIcon1_MouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
                 Assert.True(Asteapta(() => !f.Visible, 3000));
+
+                // Exit closes the form and disposes the tray icon, which drops its icon.
+                Click(f, "menuItemExit_Click");
+                Assert.True(f.IsDisposed);
+                Assert.Null(Camp<NotifyIcon>(f, "notifyIcon1").Icon);
             }
         }
     }

@@ -118,6 +118,10 @@ namespace Project1 {
             {
                 components.Dispose();
             }
+            if (notifyIcon1 != null)
+            {
+                notifyIcon1.Dispose();
+            }
         }
 
         private void InitializeComponent(){
